@@ -25,7 +25,7 @@ namespace CopperRoofs
             Jotunn.Logger.LogInfo("CopperRoof has landed");
 
             // All six pieces share this one hammer category.
-            string category1 = "copper_roofs";
+            string category = "copper_roofs";
 
             AssetBundle assets = AssetUtils.LoadAssetBundleFromResources("copperroofs");
             // If the embedded bundle fails to load, no pieces are registered and the plugin stays
@@ -54,7 +54,7 @@ namespace CopperRoofs
                                       new RequirementConfig { Item = "Copper", Recover = true, Amount=1 }
                                   }, 
                                   CraftingStation = "forge",
-                                  Category = category1
+                                  Category = category
                             }));
                 // Dome 2m
                 GameObject dome2 = PrefabManager.Instance.CreateClonedPrefab("bid_dome_sphere_2m", "bid_dome_sphere_1m");
@@ -75,7 +75,7 @@ namespace CopperRoofs
                                       new RequirementConfig { Item = "Copper", Recover = true, Amount=2 }
                                   }, 
                                   CraftingStation = "forge",
-                                  Category = category1
+                                  Category = category
                             }));
                 // Dome 4m
                 GameObject dome4 = PrefabManager.Instance.CreateClonedPrefab("bid_dome_sphere_4m", "bid_dome_sphere_1m");
@@ -95,7 +95,7 @@ namespace CopperRoofs
                                       new RequirementConfig { Item = "Copper", Recover = true, Amount=4 }
                                   }, 
                                   CraftingStation = "forge",
-                                  Category = category1
+                                  Category = category
                             }));
                               
                 // Cone 1m
@@ -109,7 +109,7 @@ namespace CopperRoofs
                                       new RequirementConfig { Item = "Copper", Recover = true, Amount=1 }
                                   }, 
                                   CraftingStation = "forge",
-                                  Category = category1
+                                  Category = category
                             }));
                 // Cone 2m
                 GameObject cone2 = PrefabManager.Instance.CreateClonedPrefab("bid_dome_cone_2m", "bid_dome_cone_1m");
@@ -127,7 +127,7 @@ namespace CopperRoofs
                                       new RequirementConfig { Item = "Copper", Recover = true, Amount=2 }
                                   }, 
                                   CraftingStation = "forge",
-                                  Category = category1
+                                  Category = category
                             }));
                 // Cone 4m
                 GameObject cone4 = PrefabManager.Instance.CreateClonedPrefab("bid_dome_cone_4m", "bid_dome_cone_1m");
@@ -146,7 +146,7 @@ namespace CopperRoofs
                                       new RequirementConfig { Item = "Copper", Recover = true, Amount=4 }
                                   }, 
                                   CraftingStation = "forge",
-                                  Category = category1
+                                  Category = category
                             }));
                                                       
             }
